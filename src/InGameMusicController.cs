@@ -9,6 +9,7 @@ public class InGameMusicController : MonoBehaviour
 	{
 		// Calling Play while already playing does nothing, so the track does not restart.
 		if (!audio.isPlaying) {
+			audio.clip = inGameMusic;
 			audio.loop = true;
 			audio.Play ();
 		}

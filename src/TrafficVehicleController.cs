@@ -71,6 +71,7 @@ public class TrafficVehicleController : MonoBehaviour
 	{
 		transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
 		IsInOppositeDirection = false;
+		StartCoroutine(DecideAboutChangingLane());
 	}
 
 	public void InitializeOppositeDirection()

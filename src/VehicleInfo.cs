@@ -5,7 +5,7 @@ public class VehicleInfo : ItemInfo
 	private static string PREFS_WEAPON_LEVEL = "weapon_level_";
 
 	/// <summary>
-	/// Indexed by weapon level + 1. At level 1 the next upgrade costs 6000. At level 4, index 5 is
+	/// Indexed by weapon level. At level 1 the next upgrade costs 5000. At level 5, index 5 is
 	/// out of range and -1 is returned.
 	/// </summary>
 	private int[] WEAPON_UPGRADES_COST = {0, 5000, 6000, 7000, 8000};
@@ -24,8 +24,8 @@ public class VehicleInfo : ItemInfo
 	public int GetWeaponUpgradeCost()
 	{
 		int currentWeaponLevel = GetWeaponLevel();
-		if(currentWeaponLevel + 1 < WEAPON_UPGRADES_COST.Length )
-			return WEAPON_UPGRADES_COST[currentWeaponLevel + 1];
+		if(currentWeaponLevel < WEAPON_UPGRADES_COST.Length )
+			return WEAPON_UPGRADES_COST[currentWeaponLevel];
 		else
 			return -1;
 	}
