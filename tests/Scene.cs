@@ -6,12 +6,17 @@ using UnityEngine;
 // Starts the example host as a user would, with a prefs file of the test's own.
 static class Scene
 {
-	public static string prefsFile;
+	public static string prefsFile = Path.Combine(Path.GetTempPath(), "playerprefs-tests");
+
+	public static void FreshPrefs()
+	{
+		File.Delete(prefsFile);
+		PlayerPrefs.Open(prefsFile);
+	}
 
 	public static void Start(bool ai = false)
 	{
-		prefsFile = Path.GetTempFileName();
-		PlayerPrefs.Open(prefsFile);
+		FreshPrefs();
 		Time.timeScale = 1f;
 		Input.acceleration = new Vector3();
 		AmbientController.IS_NIGHT = false;

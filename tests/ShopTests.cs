@@ -8,7 +8,7 @@ public class ShopTests
 	[Fact]
 	public void ItemInfoUnlocksOnlyForEnoughMoneyAndRemembersIt()
 	{
-		PlayerPrefs.Open(Path.GetTempFileName());
+		Scene.FreshPrefs();
 		VehicleInfo vehicle = new GameObject("car").AddComponent<VehicleInfo>();
 		vehicle.id = "van";
 		vehicle.price = 500;
@@ -28,7 +28,7 @@ public class ShopTests
 	[Fact]
 	public void PrefsHelperDefaultsAndStores()
 	{
-		PlayerPrefs.Open(Path.GetTempFileName());
+		Scene.FreshPrefs();
 		Assert.Equal(0, PrefsHelper.GetMoney());
 		Assert.True(PrefsHelper.IsSoundOn());
 		Assert.True(PrefsHelper.IsMusicOn());
