@@ -99,7 +99,7 @@ public static class Host
 		{
 			CarController car = game.carController;
 			float x = car.transform.position.x;
-			int lane = Enumerable.Range(0, 4).OrderBy(i => Math.Abs(TrafficGenerator.lanePositions[i] - x)).First();
+			int lane = Enumerable.Range(0, TrafficGenerator.lanePositions.Length).OrderBy(i => Math.Abs(TrafficGenerator.lanePositions[i] - x)).First();
 			foreach (TrafficVehicleController vehicle in game.trafficGenerator.vehicles.Where(v => v.tag == CriminalController.TAG))
 				lines.Add(string.Format(CultureInfo.InvariantCulture, "criminal: x {0:F1}, {1:F0} m ahead", vehicle.transform.position.x, vehicle.transform.position.z - car.transform.position.z));
 			lines.Add(string.Format(CultureInfo.InvariantCulture, "player: {0} km/h, x {1:F1} (lane {2}), {3}", (int)(car.currentSpeed * 3.6f), x, lane, car.state));
