@@ -40,9 +40,10 @@ public class AIController : MonoBehaviour {
 		// hits, the right one is not cast.
 		if(Physics.Raycast(frontLeftRadar.position, new Vector3(0f, 0f, raycastX), out hit, 6f) ||
 			Physics.Raycast(frontRightRadar.position, new Vector3(0f, 0f, raycastX), out hit, 6f)){
-			// Gas is cut first and turned back on only when a free lane is found, so it stays off
-			// while braking.
+			// Gas and brake are cut first; gas is turned back on when a free lane is found, and the
+			// brake when none is, so the two are never down together.
 			uiController.gasPressed = false;
+			uiController.brakePressed = false;
 			// NEUTRAL is caught here, so with no earlier turn the left lane is tried first.
 			if(steeringDirection == SteeringDirection.LEFT || steeringDirection == SteeringDirection.NEUTRAL){
 				if(CheckLeftSide()){
@@ -60,7 +61,6 @@ public class AIController : MonoBehaviour {
 					steeringDirection = SteeringDirection.RIGHT;
 				}
 				else{
-					// The brake stays set until a frame with nothing ahead clears it.
 					uiController.brakePressed = true;
 					steeringDirection = SteeringDirection.NEUTRAL;
 				}

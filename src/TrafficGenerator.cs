@@ -60,9 +60,7 @@ public class TrafficGenerator : MonoBehaviour
 		vehicle.playerController = player;
 		vehicle.trafficGenerator = this;
 
-		// A car driving the opposite way would switch lanes the wrong way, so it keeps its lane.
-		vehicle.OvertakingEnabled = lane >= lanePositions.Length / 2;
-		if(vehicle.OvertakingEnabled)
+		if(lane >= lanePositions.Length / 2)
 			vehicle.InitializeNormalDirection();
 		else
 			vehicle.InitializeOppositeDirection();

@@ -153,8 +153,9 @@ public class TrafficVehicleController : MonoBehaviour
 			velocityX = -velocityZ * 0.2f * Time.deltaTime;
 		}
 
-		// Translate works in local space, so a car rotated 180° moves toward world -Z.
-		transform.Translate(velocityX, 0, velocityZ * Time.deltaTime); 
+		// Translate works in local space, so a car rotated 180° moves toward world -Z; its sideways
+		// step is mirrored back so that it heads for the world lane target.
+		transform.Translate(IsInOppositeDirection? -velocityX : velocityX, 0, velocityZ * Time.deltaTime); 
 
 		// Cars outside the window from backRemovingDistance behind to aheadRemovingDistance ahead
 		// of the player are handed back to the generator.
@@ -235,20 +236,19 @@ public class TrafficVehicleController : MonoBehaviour
 		if(currentLane == 0)
 			return false; 
 		
-		int bodyDirection = IsInOppositeDirection? -1 : 1 ;
-		if(Physics.Raycast(back.position, new Vector3(-bodyDirection, 0, 2), 3))
+		if(Physics.Raycast(back.position, new Vector3(-1, 0, 2), 3))
 			return false;
 		
-		if(Physics.Raycast(back.position, new Vector3(-bodyDirection, 0, 1), 2.5f))
+		if(Physics.Raycast(back.position, new Vector3(-1, 0, 1), 2.5f))
 			return false;
 		
-		if(Physics.Raycast(back.position, new Vector3(-bodyDirection, 0, 0), 2))
+		if(Physics.Raycast(back.position, new Vector3(-1, 0, 0), 2))
 			return false;
 
-		if(Physics.Raycast(back.position, new Vector3(-bodyDirection, 0, -1), 2.5f))
+		if(Physics.Raycast(back.position, new Vector3(-1, 0, -1), 2.5f))
 			return false;
 		
-		if(Physics.Raycast(back.position, new Vector3(-bodyDirection, 0, -2), 3))
+		if(Physics.Raycast(back.position, new Vector3(-1, 0, -2), 3))
 			return false;
 
 		return true;
@@ -261,20 +261,19 @@ public class TrafficVehicleController : MonoBehaviour
 		if(currentLane == 3)
 			return false;
 
-		int bodyDirection = IsInOppositeDirection? -1 : 1 ;
-		if(Physics.Raycast(back.position, new Vector3(bodyDirection, 0, 2), 3))
+		if(Physics.Raycast(back.position, new Vector3(1, 0, 2), 3))
 			return false;
 		
-		if(Physics.Raycast(back.position, new Vector3(bodyDirection, 0, 1), 2.5f))
+		if(Physics.Raycast(back.position, new Vector3(1, 0, 1), 2.5f))
 			return false;
 		
-		if(Physics.Raycast(back.position, new Vector3(bodyDirection, 0, 0), 2))
+		if(Physics.Raycast(back.position, new Vector3(1, 0, 0), 2))
 			return false;
 
-		if(Physics.Raycast(back.position, new Vector3(bodyDirection, 0, -1), 2.5f))
+		if(Physics.Raycast(back.position, new Vector3(1, 0, -1), 2.5f))
 			return false;
 		
-		if(Physics.Raycast(back.position, new Vector3(bodyDirection, 0, -2), 3))
+		if(Physics.Raycast(back.position, new Vector3(1, 0, -2), 3))
 			return false;
 		
 		return true;

@@ -80,6 +80,8 @@ public class GameTests
 		Scene.Put(cars[1], 2, 44.5f, 10f);
 		Scene.Put(cars[2], 0, 80f, 5f, true);
 		Scene.Put(cars[3], 0, 86f, 10f, true);
+		// cars[7] beside cars[3] leaves it no lane to overtake into, so it matches speed.
+		Scene.Put(cars[7], 1, 86f, 10f, true);
 		Scene.Put(cars[4], 3, -30f, 10f);
 		Scene.Put(cars[5], 3, 120f, 10f);
 		Scene.Put(cars[6], 3, 122f, 10f);
@@ -90,6 +92,12 @@ public class GameTests
 		// Of two crashing cars, one is removed.
 		Assert.True(cars[5].transform.position.z > 1000f);
 		Assert.InRange(cars[6].transform.position.z, 122f, 123f);
+
+		// A car driving the opposite way overtakes into the lane it heads for.
+		Scene.Put(cars[8], 1, 400f, 10f, true);
+		Scene.Put(cars[9], 1, 394f, 10f, true);
+		Host.Wait(2f);
+		Assert.InRange(cars[8].transform.position.x, -4.7f, -4.5f);
 	}
 
 	[Fact]

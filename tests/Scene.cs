@@ -50,7 +50,6 @@ static class Scene
 			vehicle.InitializeOppositeDirection();
 		else
 			vehicle.InitializeNormalDirection();
-		vehicle.OvertakingEnabled = !opposite;
 		vehicle.setLane(lane, TrafficGenerator.lanePositions[lane]);
 		vehicle.transform.position = new Vector3(TrafficGenerator.lanePositions[lane], -7.8f, z);
 		vehicle.velocityZ = speed;
