@@ -16,6 +16,8 @@ public static class Host
 
 	static List<GameObject> panels = new List<GameObject>();
 	static List<Text> labels = new List<Text>();
+	static List<Light> lights = new List<Light>();
+	static List<AudioSource> sources = new List<AudioSource>();
 
 	public static void Main(string[] args)
 	{
@@ -45,6 +47,8 @@ public static class Host
 		{
 			panels.Clear();
 			labels.Clear();
+			lights.Clear();
+			sources.Clear();
 			if (level == 0)
 				BuildVehicleSelect();
 			else
@@ -93,7 +97,7 @@ public static class Host
 		{
 			VehicleInfo vehicle = (VehicleInfo)vehicleSelect.GetSelectedItemInfo();
 			lines.Add("vehicle: " + vehicle.id + (vehicle.isUnlocked ? ", unlocked" : ", locked, $" + vehicle.price) +
-				", weapon level " + vehicleSelect.sliderWeaponLevel.value);
+				", weapon level " + vehicleSelect.sliderWeaponLevel.value + ", heading " + Heading(vehicle.transform));
 		}
 		else
 		{
@@ -102,9 +106,25 @@ public static class Host
 			int lane = Enumerable.Range(0, TrafficGenerator.lanePositions.Length).OrderBy(i => Math.Abs(TrafficGenerator.lanePositions[i] - x)).First();
 			foreach (TrafficVehicleController vehicle in game.trafficGenerator.vehicles.Where(v => v.tag == CriminalController.TAG))
 				lines.Add(string.Format(CultureInfo.InvariantCulture, "criminal: x {0:F1}, {1:F0} m ahead", vehicle.transform.position.x, vehicle.transform.position.z - car.transform.position.z));
+			// Traffic within 50 m, nearest first; a car turned around drives the opposite way.
+			float z = car.transform.position.z;
+			lines.Add("traffic: " + string.Join("; ", game.trafficGenerator.vehicles
+				.Where(v => v.gameObject.activeSelf && v.tag == TrafficVehicleController.TAG && Math.Abs(v.transform.position.z - z) <= 50f)
+				.OrderBy(v => Math.Abs(v.transform.position.z - z))
+				.Select(v => string.Format(CultureInfo.InvariantCulture, "x {0:F1}, {1:F0} m{2}", v.transform.position.x, v.transform.position.z - z,
+					(v.transform.rotation * new Vector3(0f, 0f, 1f)).z < 0f ? " opposite" : ""))));
+			lines.Add("lights: " + string.Join(", ", lights.Where(l => l.gameObject.activeInHierarchy).Select(l => l.name)) +
+				"; playing: " + string.Join(", ", sources.Where(s => s.isPlaying).Select(s => s.name)));
 			lines.Add(string.Format(CultureInfo.InvariantCulture, "player: {0} km/h, x {1:F1} (lane {2}), {3}", (int)(car.currentSpeed * 3.6f), x, lane, car.state));
 		}
 		return string.Join("\n", lines) + "\n";
+	}
+
+	// Whole degrees, 0 to 359, clockwise from +z seen from above.
+	static int Heading(Transform transform)
+	{
+		Vector3 forward = transform.rotation * new Vector3(0f, 0f, 1f);
+		return ((int)Math.Round(Math.Atan2(forward.x, forward.z) / Mathf.Deg2Rad) + 360) % 360;
 	}
 
 	static GameObject Make(string name, GameObject parent = null, float x = 0f, float z = 0f, bool active = true)
@@ -133,6 +153,13 @@ public static class Host
 		Text label = Make(name, parent).AddComponent<Text>();
 		labels.Add(label);
 		return label;
+	}
+
+	static Light Lamp(string name, GameObject parent = null, float z = 0f, bool active = true)
+	{
+		Light light = Make(name, parent, 0f, z, active).AddComponent<Light>();
+		lights.Add(light);
+		return light;
 	}
 
 	static void BuildVehicleSelect()
@@ -165,9 +192,9 @@ public static class Host
 		game = root.AddComponent<GameController>();
 		root.AddComponent<PoliceGameController>();
 		TrafficGenerator traffic = root.AddComponent<TrafficGenerator>();
-		root.AddComponent<AudioSource>();
+		sources.Add(root.AddComponent<AudioSource>());
 		root.AddComponent<InGameMusicController>().inGameMusic = new AudioClip();
-		root.AddComponent<AmbientController>().sun = Make("sun").AddComponent<Light>();
+		root.AddComponent<AmbientController>().sun = Lamp("sun");
 		Make("impactEmitter").AddComponent<ParticleSystem>();
 
 		ui.menuStart = Panel("menuStart");
@@ -217,11 +244,11 @@ public static class Host
 		car.transform.position = new Vector3(TrafficGenerator.lanePositions[2], -7.8f, 0f);
 		car.GetComponent<BoxCollider>().isTrigger = true;
 		Make("cameraTrack", car, 0f, -6f);
-		Make("headlights", car, 0f, 2f, false).AddComponent<Light>();
+		Lamp("headlights", car, 2f, false);
 		Make("effectsAudio", car).AddComponent<AudioSource>();
-		Make("policeSirenAudio", car).AddComponent<AudioSource>();
-		Make("redLight", car).AddComponent<Light>();
-		Make("blueLight", car).AddComponent<Light>();
+		sources.Add(Make("policeSirenAudio", car).AddComponent<AudioSource>());
+		Lamp("redLight", car);
+		Lamp("blueLight", car);
 		CarController carController = car.AddComponent<CarController>();
 		PoliceController police = car.AddComponent<PoliceController>();
 		police.soundCarCrash = new AudioClip();
