@@ -16,7 +16,7 @@ public abstract class ItemInfo : MonoBehaviour
 		}
 		// Stored as 1 once bought; missing keys default to 0, meaning locked.
 		int valueInt = PlayerPrefs.GetInt (ItemPrefsSuffix () + id, 0);
-		isUnlocked = (valueInt == 1) ? true : false;
+		isUnlocked = valueInt == 1;
 	}
 
 	public bool Purchase ()

@@ -25,8 +25,7 @@ public class PrefsHelper {
 	{
 		int sound = PlayerPrefs.GetInt("is_sound_on", 1);
 		// Any stored value other than 1 reads as off; a missing key reads as on.
-		bool isOn = sound == 1?true:false;
-		return isOn;
+		return sound == 1;
 	}
 	
 	public static void SetSoundOn(bool status)
@@ -38,8 +37,7 @@ public class PrefsHelper {
 	public static bool IsMusicOn()
 	{
 		int music = PlayerPrefs.GetInt("is_music_on", 1);
-		bool isOn = music == 1?true:false;
-		return isOn;
+		return music == 1;
 	}
 	
 	public static void SetMusicOn(bool status)

@@ -285,8 +285,6 @@ public class TrafficVehicleController : MonoBehaviour
 		// other object is still active.
 		if(collision.gameObject.tag == TAG || collision.gameObject.tag == CriminalController.TAG)
 		{
-			TrafficVehicleController tvc = collision.gameObject.GetComponent<TrafficVehicleController>();
-
 			if(collision.gameObject.activeSelf)
 				trafficGenerator.onVehicleRemoved(this);
 		}

@@ -73,7 +73,7 @@ public class VehicleSelectController : ItemSelectController
 	{
 		VehicleInfo currentVehicle = (VehicleInfo) GetSelectedItemInfo();
 		// The slider shows the raw level number.
-		sliderWeaponLevel.value = (float) currentVehicle.GetWeaponLevel();
+		sliderWeaponLevel.value = currentVehicle.GetWeaponLevel();
 		// GetWeaponUpgradeCost returns -1 when no upgrade remains, which is shown as "MAX".
 		lblUpgradeCost.text =  currentVehicle.GetWeaponUpgradeCost() != -1 ? "" + currentVehicle.GetWeaponUpgradeCost() : "MAX";
 	}
