@@ -49,14 +49,14 @@ public class AIController : MonoBehaviour {
 				if(CheckLeftSide()){
 					// The opposite flag is cleared first, so this script never leaves both
 					// steering flags down.
-					uiController.rightCrtlDown = false;
+					uiController.rightCtrlDown = false;
 					uiController.leftCtrlDown = true;
 					uiController.gasPressed = true;
 					steeringDirection = SteeringDirection.LEFT;
 				}
 				else if(CheckRightSide()){
 					uiController.leftCtrlDown = false;
-					uiController.rightCrtlDown = true;
+					uiController.rightCtrlDown = true;
 					uiController.gasPressed = true;
 					steeringDirection = SteeringDirection.RIGHT;
 				}
@@ -68,12 +68,12 @@ public class AIController : MonoBehaviour {
 			else if(steeringDirection == SteeringDirection.RIGHT || steeringDirection == SteeringDirection.NEUTRAL){
 				if(CheckRightSide()){
 					uiController.leftCtrlDown = false;
-					uiController.rightCrtlDown = true;
+					uiController.rightCtrlDown = true;
 					uiController.gasPressed = true;
 					steeringDirection = SteeringDirection.RIGHT;
 				}
 				else if(CheckLeftSide()){
-					uiController.rightCrtlDown = false;
+					uiController.rightCtrlDown = false;
 					uiController.leftCtrlDown = true;
 					uiController.gasPressed = true;
 					steeringDirection = SteeringDirection.LEFT;
@@ -90,7 +90,7 @@ public class AIController : MonoBehaviour {
 		}else{
 			uiController.brakePressed = false;
 			uiController.leftCtrlDown = false;
-			uiController.rightCrtlDown = false;
+			uiController.rightCtrlDown = false;
 			uiController.gasPressed = true;
 			steeringDirection = SteeringDirection.NEUTRAL;
 		}

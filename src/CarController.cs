@@ -59,7 +59,7 @@ public class CarController : VehicleController
 		if(tiltSteeringEnabled)
 			steering = Input.acceleration.x;
 		else
-			steering = (uiController.rightCrtlDown ? 1f : 0f) - (uiController.leftCtrlDown ? 1f : 0f);
+			steering = (uiController.rightCtrlDown ? 1f : 0f) - (uiController.leftCtrlDown ? 1f : 0f);
 
 		Vector3 pos = transform.position;
 		pos.x = Mathf.Clamp(pos.x + steering * steeringSpeed * Time.deltaTime, roadLeftX, roadRightX);

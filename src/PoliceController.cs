@@ -17,7 +17,7 @@ public class PoliceController : MonoBehaviour
 	private bool isSirenOn;
 
 	private CarController carController;
-	private ParticleSystem impactEmmiter;
+	private ParticleSystem impactEmitter;
 	private AudioSource effectsAudio;
 	private GameController gameController;
 	private PoliceGameController policeGameController;
@@ -25,7 +25,7 @@ public class PoliceController : MonoBehaviour
 	void Awake()
 	{	
 		carController = transform.GetComponent<CarController>();
-		impactEmmiter = GameObject.Find("impactEmitter").GetComponent<ParticleSystem>();
+		impactEmitter = GameObject.Find("impactEmitter").GetComponent<ParticleSystem>();
 		effectsAudio = transform.FindChild("effectsAudio").GetComponent<AudioSource>();
 
 		// Lights
@@ -74,8 +74,8 @@ public class PoliceController : MonoBehaviour
 			if (other.tag == CriminalController.TAG)
 			{
 				// Criminal
-				impactEmmiter.transform.position = other.transform.position;
-				impactEmmiter.Emit(10);
+				impactEmitter.transform.position = other.transform.position;
+				impactEmitter.Emit(10);
 				effectsAudio.audio.PlayOneShot(soundCriminalCrash);
 				
 				// Traffic generator is told before the game controller so the criminal leaves
@@ -105,8 +105,8 @@ public class PoliceController : MonoBehaviour
 		Vector3 pos = transform.position;
 		// Impact effect is placed 2 units ahead of the car along z.
 		pos.z += 2.0f;
-		impactEmmiter.transform.position = pos;
-		impactEmmiter.Emit(50);
+		impactEmitter.transform.position = pos;
+		impactEmitter.Emit(50);
 		carController.state = CarController.State.DESTROYED;
 		effectsAudio.audio.PlayOneShot(soundCarCrash);
 		Pause();
@@ -121,8 +121,8 @@ public class PoliceController : MonoBehaviour
 	{
 		Vector3 pos = transform.position;
 		pos.z += 2.0f;
-		impactEmmiter.transform.position = pos;
-		impactEmmiter.Emit(50);
+		impactEmitter.transform.position = pos;
+		impactEmitter.Emit(50);
 		carController.state = CarController.State.DESTROYED;
 		effectsAudio.audio.PlayOneShot(soundCarCrash);
 		Pause();

@@ -28,7 +28,7 @@ public class UIController : MonoBehaviour {
 	public GameObject steeringCtrlArrowLeft;
 	public GameObject steeringCtrlArrowRight;
 
-	public bool rightCrtlDown;
+	public bool rightCtrlDown;
 	public bool leftCtrlDown;
 	public bool gasPressed;
 	public bool brakePressed;	
@@ -152,12 +152,12 @@ public class UIController : MonoBehaviour {
 
 	public void OnCtrlRightDown()
 	{
-		rightCrtlDown = true;
+		rightCtrlDown = true;
 	}
 	
 	public void OnCtrlRightUp()
 	{
-		rightCrtlDown = false;
+		rightCtrlDown = false;
 	}
 
 	public void OnCtrlLeftDown()
